@@ -622,7 +622,10 @@ public class SimpleCarController : MonoBehaviour
             {
                 raceResult = true;
 
-                GameObject.FindGameObjectWithTag("Music").SetActive(false);
+                // With the music switched off, RaceUIFuncs already deactivated it and it is not found.
+                GameObject music = GameObject.FindGameObjectWithTag("Music");
+                if (music)
+                    music.SetActive(false);
 
                 int thisRaceInt = PlayerPrefs.GetInt(UIFunctions.thisRaceKey, 1);
                 // The prize is indexed by race number starting at 1, so race 1 pays
