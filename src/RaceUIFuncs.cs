@@ -55,7 +55,13 @@ public class RaceUIFuncs : MonoBehaviour {
 		}
 		
 		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			// As in GoToMenu: a paused or finished race leaves timeScale at 0, which would stop the
+			// menu's RaceStart invoke.
+			AudioListener.volume = 1;
+			Time.timeScale = 1;
             Application.LoadLevel(0);
+		}
 	}
 	
 	
