@@ -54,14 +54,16 @@ static class Play
     /// <summary>The gear indicator is showing and has that colour.</summary>
     public static bool Light(Color color) => Active("gearVisualImg") && Get<Image>("gearVisualImg").color.Equals(color);
 
-    /// <summary>Shifts up each time the light turns green, until the car crosses the finish line.</summary>
-    public static void DriveToFinish()
+    /// <summary>Shifts up each time the light turns green, until the condition holds.</summary>
+    public static void Drive(Func<bool> until)
     {
         Until(() =>
         {
             if (Light(Green))
                 Engine.Press(KeyCode.G);
-            return SimpleCarController.raceOver;
+            return until();
         });
     }
+
+    public static void DriveToFinish() => Drive(() => SimpleCarController.raceOver);
 }
