@@ -8,31 +8,30 @@ public class AdmobAd
     public enum AdLayout { Bottom }
 
     static AdmobAd instance;
+    bool bannerLoaded, interstitialLoaded;
 
-    public bool BannerLoaded { get; private set; }
     public bool BannerShown { get; private set; }
-    public bool InterstitialLoaded { get; private set; }
 
     public static AdmobAd Instance() => instance ??= new AdmobAd();
 
     internal static void Restart() => instance = null;
 
-    public void LoadInterstitialAd(bool fullScreen) => InterstitialLoaded = true;
+    public void LoadInterstitialAd(bool fullScreen) => interstitialLoaded = true;
 
     /// <summary>A loaded interstitial is shown once.</summary>
     public void ShowInterstitialAd()
     {
-        if (!InterstitialLoaded)
+        if (!interstitialLoaded)
             return;
-        InterstitialLoaded = false;
+        interstitialLoaded = false;
         Debug.Log("Ad: interstitial shown");
     }
 
-    public void LoadBannerAd(BannerAdType type, AdLayout layout) => BannerLoaded = true;
+    public void LoadBannerAd(BannerAdType type, AdLayout layout) => bannerLoaded = true;
 
     public void ShowBannerAd()
     {
-        if (!BannerLoaded || BannerShown)
+        if (!bannerLoaded || BannerShown)
             return;
         BannerShown = true;
         Debug.Log("Ad: banner shown");
