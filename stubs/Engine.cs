@@ -21,7 +21,8 @@ namespace UnityEngine
 
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static readonly List<Invocation> invokes = new List<Invocation>();
-        static readonly Dictionary<Collider, float> lastZ = new Dictionary<Collider, float>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        static Dictionary<Collider, float> lastZ = new Dictionary<Collider, float>();
         static HashSet<KeyCode> keysPressed = new HashSet<KeyCode>();
         static int requestedScene = -1;
         static bool building;
@@ -262,9 +263,7 @@ namespace UnityEngine
                     if ((before < 0 && now >= 0) || (before > 0 && now <= 0))
                         entered.Add((a, b));
                 }
-            lastZ.Clear();
-            foreach (KeyValuePair<Collider, float> pair in z)
-                lastZ[pair.Key] = pair.Value;
+            lastZ = z;
             foreach ((Collider a, Collider b) in entered)
             {
                 TriggerEnter(a.gameObject, b);
@@ -282,11 +281,12 @@ namespace UnityEngine
         /// <summary>The script's own method of that name and parameter count, of any access.</summary>
         static MethodInfo Find(Type type, string name, int parameterCount)
         {
-            for (; type != null; type = type.BaseType)
-                foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (method.Name == name && method.GetParameters().Length == parameterCount)
-                        return method;
-            return null;
+            if (methods.TryGetValue((type, name, parameterCount), out MethodInfo found))
+                return found;
+            for (Type declaring = type; declaring != null && found == null; declaring = declaring.BaseType)
+                found = declaring.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parameterCount);
+            return methods[(type, name, parameterCount)] = found;
         }
 
         /// <summary>Calls a script's message if it has one; what it throws is logged and the frame goes on.</summary>
