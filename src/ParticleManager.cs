@@ -14,12 +14,11 @@ public class ParticleManager : MonoBehaviour {
 		// Convert.ToInt32 throws if the speed text is empty or non-numeric.
 		if(Convert.ToInt32(carSpeed.text) > 90 && !speedEffect)
 		{
-			// The flag flips each frame while speed stays above 90, so a new invoke chain starts
-			// every other frame.
+			// The flag stays set while speed stays above 90, so only one invoke chain runs.
 			speedEffect = true;
 			GenerateSpeedParticle();
 		}
-		else
+		else if(Convert.ToInt32(carSpeed.text) <= 90)
 			speedEffect = false;
 	
 	}

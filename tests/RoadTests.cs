@@ -61,5 +61,7 @@ public class RoadTests
         Play.Drive(() => int.Parse(Play.Text("speedTxt")) > 90);
         Assert.Contains(Play.All("speedParticle"), p => p.activeSelf);
         Assert.Contains(Play.All("particleSpawnPt"), p => p.tag == "used");
+        Scenes.Wait(1f);
+        Assert.Equal(ObjectPoolerScript.current.pooledAmountType2, Play.All("speedParticle").Length);
     }
 }
