@@ -131,7 +131,7 @@ public class SimpleCarControllerAI : MonoBehaviour
         if (!totalled && started)
         {
             // lock rotation
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = new Quaternion(0, 0, 0, 1);
 
             // constrain position
             transform.position = new Vector3(Mathf.Clamp(transform.position.x, 3.92f, 10f), transform.position.y, transform.position.z);

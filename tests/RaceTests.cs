@@ -21,6 +21,8 @@ public class RaceTests
             Scenes.Wait(1.2f);
         }
         Assert.Equal("GO!", Play.Text("countDownText"));
+        Engine.Frame();
+        Assert.Equal(new Quaternion(0, 0, 0, 1), Scenes.Find("Player").transform.rotation);
         Assert.False(Play.Active("gearVisualImg"));
         Scenes.Wait(1.2f);
         Assert.True(Play.Light(Play.Blue));
