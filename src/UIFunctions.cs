@@ -359,7 +359,7 @@ public class UIFunctions : MonoBehaviour {
       PlayerPrefs.SetInt(selectedCarKey, selectedCar);
       playerMoney -= carPrices[selectedCar];
       PlayerPrefs.SetInt(playerMoneyKey, playerMoney);
-      PlayerMoneyTxt.text = "$" + playerMoney;
+      PlayerMoneyTxt.text = PlayerMoneyUpgradeMenu.text = "$" + playerMoney;
     }
   }
 

@@ -138,6 +138,8 @@ public class MenuTests
         Assert.True(Play.Active("BuyCarBtn"));
         Menu.BuyBtn();
         Assert.Equal("$5000", Play.Text("PlayerMoneyTxt"));
+        Menu.UpgradeMenuBtn(Scenes.Find("upgradePanel"));
+        Assert.Equal("$5000", Play.Text("PlayerMoneyUpgradeMenu"));
         Assert.Equal(5000, PlayerPrefs.GetInt(UIFunctions.playerMoneyKey, 0));
         Assert.Equal(1, PlayerPrefs.GetInt("Car1", 0));
         Assert.Equal(1, PlayerPrefs.GetInt(UIFunctions.selectedCarKey, 0));
