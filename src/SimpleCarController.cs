@@ -239,8 +239,7 @@ public class SimpleCarController : MonoBehaviour
 
 
 
-            // steering is not read anywhere in the shown code, so releasing a key only resets this
-            // field.
+            // steering is not read anywhere, so releasing a key only resets this field.
             if (Input.GetKeyUp(KeyCode.RightArrow) || (Input.GetKeyUp(KeyCode.LeftArrow)))
             {
                 steering = 0;
@@ -574,7 +573,6 @@ public class SimpleCarController : MonoBehaviour
                 carBodyAnimComp.Play();
                 totalled = true;
                 tParam = 0;
-                // manager is not defined in the shown files and is used as it stands.
                 manager.isRaceOver = true;
                 raceResult = false;
                 raceOver = true;
